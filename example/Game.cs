@@ -97,6 +97,10 @@ public static class Game
 
 	static void Show(GameObject obj)
 	{
+		if (obj == null)
+		{
+			return;
+		}
 		Console.WriteLine(obj.path + (obj.activeInHierarchy ? " active" : " inactive"));
 		foreach (Component component in obj.GetComponents<Component>())
 		{
