@@ -60,14 +60,13 @@ public static class Game
 				Engine.keysDown.Add(KeyCode.Escape);
 				break;
 			case "enter":
-				Contact(words[1], "OnTriggerEnter", words[2], obj => obj.GetComponent<Collider>());
+				Contact("OnTriggerEnter", words[1], words[2], false, obj => obj.GetComponent<Collider>());
 				break;
 			case "exit":
-				Contact(words[1], "OnTriggerExit", words[2], obj => obj.GetComponent<Collider>());
+				Contact("OnTriggerExit", words[1], words[2], false, obj => obj.GetComponent<Collider>());
 				break;
 			case "hit":
-				Contact(words[1], "OnCollisionEnter", words[2], obj => new Collision { gameObject = obj });
-				Contact(words[2], "OnCollisionEnter", words[1], obj => new Collision { gameObject = obj });
+				Contact("OnCollisionEnter", words[1], words[2], true, obj => new Collision { gameObject = obj });
 				break;
 			case "show":
 				Show(Engine.Find(path, false));
@@ -86,12 +85,17 @@ public static class Game
 		}
 	}
 
-	static void Contact(string receiver, string message, string other, Func<GameObject, object> contact)
+	/// <summary>Sends the contact with other to receiver, and the other way too when both are told.</summary>
+	static void Contact(string message, string receiver, string other, bool both, Func<GameObject, object> contact)
 	{
 		GameObject obj = GameObject.Find(receiver), otherObj = GameObject.Find(other);
 		if (obj != null && otherObj != null)
 		{
 			obj.SendMessage(message, contact(otherObj), SendMessageOptions.DontRequireReceiver);
+			if (both)
+			{
+				otherObj.SendMessage(message, contact(obj), SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 
