@@ -21,7 +21,7 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		public static List<GameObject> all = new List<GameObject>();
+		internal static List<GameObject> all = new List<GameObject>();
 		internal bool kept;
 		public string tag = "Untagged";
 		public bool activeSelf { get; private set; } = true;

@@ -32,7 +32,9 @@ public class LevelTests : GameTest
 	public void FirstRunStepsThroughTheTutorialThenBriefs()
 	{
 		PlayLevel1();
-		Run(Tutorial + "2/Texture/Next", Tutorial + "1/Texture/Next", Tutorial + "1/Texture/Next", "frames 10");
+		Run(Tutorial + "2/Texture/Next");
+		Assert.Null(Get<TweenAlpha>("UI Root/Camera/Tutorial2"));
+		Run(Tutorial + "1/Texture/Next", "frames 10");
 		Assert.False(Get<UIButton>("UI Root/Camera/Tutorial2/Texture/Next").enabled);
 		Run("frames 40");
 		Assert.Equal(1, Get<TweenAlpha>("UI Root/Camera/Tutorial2").alpha);
