@@ -39,17 +39,17 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	void Update () {	
-		if (playerHealthSlider!=null)
+		if (playerHealthSlider!=null||hitmanFlag||animalFlag)
 		{
 			// healthState turns false after the first failure, so the fail panel and ad fire only
 			// once.
 			if(healthState==true)
 			{
-				// The slider is only found on the first hit, so with zero damage taken hitting a
-				// person or animal cannot end the run.
-				if (playerHealthSlider.value<=0||hitmanFlag||animalFlag)
+				// The slider is only found on the first hit, so the health itself is checked and a
+				// hit person or animal ends the run even before the slider is found.
+				if (currentPlayerHealth<=0||hitmanFlag||animalFlag)
 				{
-					if (playerHealthSlider.value<=0)
+					if (currentPlayerHealth<=0)
 					   GameObject.Find("UI Root/Camera/LevelFailed/Texture/ReferenceLabel").GetComponent<UILabel>().text="Your Bus Is Destroyed.";
 					if (hitmanFlag)
 					   GameObject.Find("UI Root/Camera/LevelFailed/Texture/ReferenceLabel").GetComponent<UILabel>().text="Your Bus Hitted Human.";

@@ -83,7 +83,7 @@ public class UIManager : MonoBehaviour {
         GameObject.Find ("UI Root/Camera/Tutorial3/Texture/Close").GetComponent<UIButton> ().enabled = false;
         GameObject.Find ("UI Root/Camera/Tutorial3/Texture/Next").GetComponent<UIButton> ().enabled = false;
         StartCoroutine (thirdNextButtonPressCoroutine ());
-        // This is set on the third tap, so later Starts skip straight to the briefing.
+        // This is set on the third tap or on Close, so later Starts skip straight to the briefing.
         PlayerPrefs.SetInt ("TutorialReference", 1);
     }
 
@@ -120,6 +120,9 @@ public class UIManager : MonoBehaviour {
         GameObject.Find ("UI Root/Camera/Tutorial3/Texture/Next").GetComponent<UIButton> ().enabled = false;
         handleTexture.SetActive (true);
         controlUI.SetActive (true);
+        // Skipping the tutorial brings the briefing as the third Next does, and is remembered.
+        StartCoroutine (thirdNextButtonPressCoroutine ());
+        PlayerPrefs.SetInt ("TutorialReference", 1);
     }
 
     public void PauseButtonPress() {

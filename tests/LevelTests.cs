@@ -46,15 +46,18 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void CloseSkipsTheTutorialAndLaterRunsGoStraightToTheBriefing()
+	public void CloseSkipsTheTutorialToTheBriefingAndLaterRunsGoStraightToIt()
 	{
 		PlayLevel1();
 		Run(Tutorial + "1/Texture/Close");
 		Assert.True(Obj("UI Root/Camera/Controls").activeSelf);
 		Assert.False(Get<UIButton>("UI Root/Camera/Tutorial1/Texture/Next").enabled);
-		Assert.Equal(0, PlayerPrefs.GetInt("TutorialReference"));
+		Assert.Equal(1, PlayerPrefs.GetInt("TutorialReference"));
+		Run("frames 50");
+		Assert.True(Briefed());
+		Run("hit Bus Walker");
+		Assert.Equal("Your Bus Hitted Human.", Get<UILabel>("UI Root/Camera/LevelFailed/Texture/ReferenceLabel").text);
 
-		PlayerPrefs.SetInt("TutorialReference", 1);
 		Game.Start();
 		PlayLevel1();
 		Assert.True(Briefed());
