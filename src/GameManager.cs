@@ -78,9 +78,9 @@ public class GameManager : MonoBehaviour {
 		if (passangerOnBusStartFlag)
 		{
 			int passangerCount=0;
-			foreach (Transform tran1 in Target[currentTargetIndex].transform)
+			foreach (Transform trans in Target[currentTargetIndex].transform)
 			{
-				if (tran1.tag=="Passanger"&&tran1.gameObject.activeSelf)
+				if (trans.tag=="Passanger"&&trans.gameObject.activeSelf)
 				{
 					passangerCount=passangerCount+1;
 				}
@@ -116,12 +116,12 @@ public class GameManager : MonoBehaviour {
 	{
 		openDoorObj.SetActive(false);
 
-		foreach (Transform tran1 in Target[currentTargetIndex].transform)
+		foreach (Transform trans in Target[currentTargetIndex].transform)
 		{
-			if (tran1.tag=="Passanger")
+			if (trans.tag=="Passanger")
 			{
-				Passanger pas=tran1.GetComponent<Passanger>();
-				pas.AllowMove();
+				Passanger passanger=trans.GetComponent<Passanger>();
+				passanger.AllowMove();
 			}
 		}
 		passangerOnBusStartFlag=true;

@@ -12,8 +12,8 @@ public class Passanger : MonoBehaviour {
 	void Update () {
 		if (findWayFlag&&moveTarget!=null)
 		{
-			Quaternion rotatePlus=Quaternion.LookRotation(moveTarget.position-transform.position);
-			transform.rotation=Quaternion.Slerp(transform.rotation,rotatePlus,Time.deltaTime*2f);
+			Quaternion targetRotation=Quaternion.LookRotation(moveTarget.position-transform.position);
+			transform.rotation=Quaternion.Slerp(transform.rotation,targetRotation,Time.deltaTime*2f);
 			// LookAt snaps to face the target, overriding the Slerp above every frame.
 			transform.LookAt(moveTarget);
 			transform.Translate(Vector3.forward*Time.deltaTime*2f);

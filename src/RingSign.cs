@@ -16,7 +16,7 @@ public class RingSign : MonoBehaviour {
 	GameObject gameManager;
 	public float currentAlpha;
 
-	bool paramFlag;
+	bool busBgFlag;
 	float param;
 	float velParam;
 
@@ -29,11 +29,11 @@ public class RingSign : MonoBehaviour {
 		// Levels 6, 7 and 9 use the bus bg environment, matching LoadManager.
 		if (BusSimulator.GlobalScript.currentLevel==6||BusSimulator.GlobalScript.currentLevel==7||BusSimulator.GlobalScript.currentLevel==9)
 		{
-			paramFlag=true;
+			busBgFlag=true;
 		}
 		else
 		{
-			paramFlag=false;
+			busBgFlag=false;
 		}
 	}
 	// Update is called once per frame
