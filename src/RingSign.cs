@@ -42,7 +42,7 @@ public class RingSign : MonoBehaviour {
 		{
 			// Vector3.Angle ignores direction, so reversing into the bay fails because that gives
 			// roughly 180 degrees.
-			if ((Mathf.Abs(Vector3.Angle(gameObject.transform.forward,bus.forward))<10f))
+			if (Vector3.Angle(gameObject.transform.forward,bus.forward)<10f)
 			{
 				if (bus.gameObject.rigidbody.velocity.magnitude<0.1f)
 				{
